@@ -542,9 +542,9 @@ namespace VaNiiTweetHelper
                     string userName = item.Value<JContainer>("user").Value<string>("username");
                     if (text == null)
                     {
-                        // The renote fallback reads "renote" from the notification object, not
-                        // from its nested note.
-                        JContainer renote = item.Value<JContainer>("renote");
+                        // The renoted note sits in the notification's "note", as GetTimeline
+                        // reads it from the note itself.
+                        JContainer renote = item.Value<JContainer>("note").Value<JContainer>("renote");
                         string renoteUserName = renote.Value<JContainer>("user").Value<string>("username");
                         text = "RT(@" + renoteUserName + "):" + renote.Value<string>("text");
                     }

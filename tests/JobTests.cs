@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -113,12 +114,14 @@ namespace VaNiiTweetHelper.Tests
             stub.Note("bob-token", new { text = "@alice hello" });
             stub.Note("bob-token", new { text = "a reply", replyId = id });
             stub.Note("bob-token", new { text = "a quote", renoteId = id });
+            MultipartFormDataContent upload = new MultipartFormDataContent { { new StringContent("bob-token"), "i" }, { new ByteArrayContent(new byte[] { 1 }), "file", "a.png" } };
+            stub.Note("bob-token", new { renoteId = id, fileIds = new[] { (string)stub.Send("/drive/files/create", upload)["id"] } });
             stub.Note("bob-token", new { renoteId = id });
             JArray notifications = (JArray)stub.Post("/i/notifications", new { i = "alice-token" });
             JObject response = App.Run(App.Config(stub.Api), new { command = "reply", sequence = 8 });
             Assert.True((bool)response["successed"], response.ToString());
-            string[] expected = { Line(notifications[0], "a quote"), Line(notifications[1], "a reply"), Line(notifications[2], "@alice hello") };
-            Assert.Equal(expected, response["text"].Take(3).Select(line => (string)line));
+            string[] expected = { Line(notifications[0], "RT(@alice):" + text), Line(notifications[1], "a quote"), Line(notifications[2], "a reply"), Line(notifications[3], "@alice hello") };
+            Assert.Equal(expected, response["text"].Take(4).Select(line => (string)line));
         }
 
         [Fact]
