@@ -30,6 +30,11 @@ namespace VaNiiTweetHelper.Tests
             return port;
         }
 
+        public static void AssertResponse(string expected, JObject response)
+        {
+            Assert.True(JToken.DeepEquals(JObject.Parse(expected), response), response.ToString());
+        }
+
         /// <summary>Writes a file beside the exe (a string as it is, else as JSON); null deletes it.</summary>
         public static void Write(string file, object content)
         {

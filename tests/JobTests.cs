@@ -15,11 +15,6 @@ namespace VaNiiTweetHelper.Tests
             this.stub = stub;
         }
 
-        private static void AssertResponse(string expected, JObject response)
-        {
-            Assert.True(JToken.DeepEquals(JObject.Parse(expected), response), response.ToString());
-        }
-
         /// <summary>A line as home and reply list it: user, full-width space, Tokyo time, newline, text.</summary>
         private static string Line(JToken item, string text)
         {
@@ -50,7 +45,7 @@ namespace VaNiiTweetHelper.Tests
         public void VersionNeedsNoLoginAndFailsWithoutTheUpdateServer()
         {
             Form1.JsonConfig config = App.Config(stub.Api, "wrong-token");
-            AssertResponse("{successed:true,text:['VaNiiMenu 1.0','v0.02','v0.02'],exception:'',sequence:1}", App.Run(config, new { command = "version", sequence = 1 }));
+            App.AssertResponse("{successed:true,text:['VaNiiMenu 1.0','v0.02','v0.02'],exception:'',sequence:1}", App.Run(config, new { command = "version", sequence = 1 }));
             JObject response = App.Run(config, new { command = "version", sequence = 2 }, "http://127.0.0.1:" + App.FreePort() + "/update.json");
             Assert.False((bool)response["successed"]);
             Assert.NotEqual("", (string)response["exception"]);
@@ -64,7 +59,7 @@ namespace VaNiiTweetHelper.Tests
             config.cw = "spoiler";
             config.localOnly = true;
             string text = "update " + Guid.NewGuid();
-            AssertResponse("{successed:true,text:['OK'],exception:'',sequence:3}", App.Run(config, new { command = "update", status = text, sequence = 3 }));
+            App.AssertResponse("{successed:true,text:['OK'],exception:'',sequence:3}", App.Run(config, new { command = "update", status = text, sequence = 3 }));
             JToken note = PostedNote(text);
             Assert.Equal("alice", (string)note["user"]["username"]);
             Assert.Equal("followers", (string)note["visibility"]);
@@ -74,7 +69,7 @@ namespace VaNiiTweetHelper.Tests
 
             config.uploadOnlyDontPost = true;
             int count = stub.Timeline().Count;
-            AssertResponse("{successed:true,text:['OK'],exception:'',sequence:4}", App.Run(config, new { command = "update", status = text, sequence = 4 }));
+            App.AssertResponse("{successed:true,text:['OK'],exception:'',sequence:4}", App.Run(config, new { command = "update", status = text, sequence = 4 }));
             Assert.Equal(count, stub.Timeline().Count);
         }
 
@@ -82,7 +77,7 @@ namespace VaNiiTweetHelper.Tests
         public void UpdateWithImageAttachesTheUploadedFile()
         {
             string text = "image " + Guid.NewGuid();
-            AssertResponse("{successed:true,text:['OK'],exception:'',sequence:5}", App.Run(App.Config(stub.Api), new { command = "updateWithImage", status = text, imagePath = "MisskeyTest.png", sequence = 5 }));
+            App.AssertResponse("{successed:true,text:['OK'],exception:'',sequence:5}", App.Run(App.Config(stub.Api), new { command = "updateWithImage", status = text, imagePath = "MisskeyTest.png", sequence = 5 }));
             Assert.Single(PostedNote(text)["fileIds"]);
 
             int count = stub.Timeline().Count;
@@ -125,10 +120,10 @@ namespace VaNiiTweetHelper.Tests
         }
 
         [Fact]
-        public void EchoAnswersWithoutTheServerAndUnknownCommandsFail()
+        public void EchoSendsItsFieldsBackAndUnknownCommandsFail()
         {
-            AssertResponse("{successed:true,text:['a status'],exception:'a path',sequence:9}", App.Run(App.Config(stub.Api), new { command = "echo", status = "a status", imagePath = "a path", sequence = 9 }));
-            AssertResponse("{successed:false,text:['Command Error'],exception:'',sequence:10}", App.Run(App.Config(stub.Api), new { command = "post", sequence = 10 }));
+            App.AssertResponse("{successed:true,text:['a status'],exception:'a path',sequence:9}", App.Run(App.Config(stub.Api), new { command = "echo", status = "a status", imagePath = "a path", sequence = 9 }));
+            App.AssertResponse("{successed:false,text:['Command Error'],exception:'',sequence:10}", App.Run(App.Config(stub.Api), new { command = "post", sequence = 10 }));
         }
     }
 }

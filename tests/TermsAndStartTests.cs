@@ -33,7 +33,7 @@ namespace VaNiiTweetHelper.Tests
         public void CommandModeAnswersFailuresInResponseJson()
         {
             JObject response = App.Run(App.Config(Unreachable), null);
-            Assert.Equal(JObject.Parse("{successed:false,text:['Exception'],exception:'File not found',sequence:0}"), response, JToken.EqualityComparer);
+            App.AssertResponse("{successed:false,text:['Exception'],exception:'File not found',sequence:0}", response);
 
             response = App.Run(App.Config(Unreachable), "{not json");
             Assert.False((bool)response["successed"]);
@@ -43,10 +43,10 @@ namespace VaNiiTweetHelper.Tests
             Form1.JsonConfig notAgreed = App.Config(Unreachable);
             notAgreed.isTermAgree_v0_03m = false;
             response = App.Run(notAgreed, new { command = "echo", sequence = 7 });
-            Assert.Equal(JObject.Parse("{successed:false,text:['Exception'],exception:'Not Agree',sequence:7}"), response, JToken.EqualityComparer);
+            App.AssertResponse("{successed:false,text:['Exception'],exception:'Not Agree',sequence:7}", response);
 
             response = App.Run(App.Config(Unreachable), new { command = "echo", sequence = 8 });
-            Assert.Equal(JObject.Parse("{successed:false,text:['Exception'],exception:'Logout',sequence:8}"), response, JToken.EqualityComparer);
+            App.AssertResponse("{successed:false,text:['Exception'],exception:'Logout',sequence:8}", response);
         }
     }
 }
