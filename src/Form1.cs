@@ -495,10 +495,11 @@ namespace VaNiiTweetHelper
                 {
                     string text = item.Value<string>("text");
                     string userName = item.Value<JContainer>("user").Value<string>("username");
-                    // A note with null text is treated as a renote, and the line is built from the
-                    // inner note, e.g. "RT(@bob):hello". If the renote's own text is also null,
-                    // the line ends with "RT(@bob):".
-                    if (text == null)
+                    // A note with null text and a renote is treated as a renote, and the line is
+                    // built from the inner note, e.g. "RT(@bob):hello". If the renote's own text is
+                    // also null, the line ends with "RT(@bob):". A note with neither (an image-only
+                    // post) keeps an empty text.
+                    if (text == null && item.Value<JContainer>("renote") != null)
                     {
                         JContainer renote = item.Value<JContainer>("renote");
                         string renoteUserName = renote.Value<JContainer>("user").Value<string>("username");
@@ -506,7 +507,7 @@ namespace VaNiiTweetHelper
                     }
                     // Times are always shown in Tokyo Standard Time, whatever the machine's own
                     // time zone.
-                    DateTime dateTime = TimeZoneInfo.ConvertTimeFromUtc(DateTime.Parse(item.Value<string>("createdAt")), TimeZoneInfo.FindSystemTimeZoneById("Tokyo Standard Time"));
+                    DateTime dateTime = TimeZoneInfo.ConvertTimeFromUtc(item.Value<DateTime>("createdAt"), TimeZoneInfo.FindSystemTimeZoneById("Tokyo Standard Time"));
                     string line = "";
                     // Each entry is "username", a full-width space, the local time, a newline,
                     // then the text.
@@ -540,7 +541,7 @@ namespace VaNiiTweetHelper
                 {
                     string text = item.Value<JContainer>("note").Value<string>("text");
                     string userName = item.Value<JContainer>("user").Value<string>("username");
-                    if (text == null)
+                    if (text == null && item.Value<JContainer>("note").Value<JContainer>("renote") != null)
                     {
                         // The renoted note sits in the notification's "note", as GetTimeline
                         // reads it from the note itself.
@@ -548,7 +549,7 @@ namespace VaNiiTweetHelper
                         string renoteUserName = renote.Value<JContainer>("user").Value<string>("username");
                         text = "RT(@" + renoteUserName + "):" + renote.Value<string>("text");
                     }
-                    DateTime dateTime = TimeZoneInfo.ConvertTimeFromUtc(DateTime.Parse(item.Value<string>("createdAt")), TimeZoneInfo.FindSystemTimeZoneById("Tokyo Standard Time"));
+                    DateTime dateTime = TimeZoneInfo.ConvertTimeFromUtc(item.Value<DateTime>("createdAt"), TimeZoneInfo.FindSystemTimeZoneById("Tokyo Standard Time"));
                     string line = "";
                     line = line + userName + "\u3000";
                     line = line + dateTime.ToString() + "\n";

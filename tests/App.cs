@@ -56,6 +56,8 @@ namespace VaNiiTweetHelper.Tests
             Write("command.json", command);
             Write("response.json", null);
             ProcessStartInfo start = new ProcessStartInfo("mono", "VaNiiTweetHelper.exe command") { WorkingDirectory = Dir, UseShellExecute = false };
+            // A day-first culture, so that no date passes by being read month-first.
+            start.EnvironmentVariables["LANG"] = "en_GB.UTF-8";
             if (updateUri != null)
             {
                 start.EnvironmentVariables["VANII_UPDATE_INFO_URI"] = updateUri;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
@@ -15,10 +16,17 @@ namespace VaNiiTweetHelper.Tests
             this.stub = stub;
         }
 
-        /// <summary>A line as home and reply list it: user, full-width space, Tokyo time, newline, text.</summary>
+        /// <summary>A line as home and reply list it: user, full-width space, Tokyo time (day-first, as App.Run's culture), newline, text.</summary>
         private static string Line(JToken item, string text)
         {
-            return (string)item["user"]["username"] + "\u3000" + ((DateTime)item["createdAt"]).AddHours(9).ToString() + "\n" + text;
+            return (string)item["user"]["username"] + "\u3000" + ((DateTime)item["createdAt"]).AddHours(9).ToString(CultureInfo.GetCultureInfo("en-GB")) + "\n" + text;
+        }
+
+        /// <summary>Uploads a one-byte image as bob and returns its drive file id.</summary>
+        private string UploadAsBob()
+        {
+            MultipartFormDataContent upload = new MultipartFormDataContent { { new StringContent("bob-token"), "i" }, { new ByteArrayContent(new byte[] { 1 }), "file", "a.png" } };
+            return (string)stub.Send("/drive/files/create", upload)["id"];
         }
 
         private JToken PostedNote(string text)
@@ -93,12 +101,14 @@ namespace VaNiiTweetHelper.Tests
             string text = "home " + Guid.NewGuid();
             string id = stub.Note("alice-token", new { text });
             stub.Note("bob-token", new { renoteId = id });
+            stub.Note("bob-token", new { fileIds = new[] { UploadAsBob() } });
             JArray timeline = stub.Timeline();
             JObject response = App.Run(App.Config(stub.Api), new { command = "home", sequence = 7 });
-            Assert.True((bool)response["successed"]);
+            Assert.True((bool)response["successed"], response.ToString());
             Assert.Equal(timeline.Count, response["text"].Count());
-            Assert.Equal(Line(timeline[0], "RT(@alice):" + text), (string)response["text"][0]);
-            Assert.Equal(Line(timeline[1], text), (string)response["text"][1]);
+            Assert.Equal(Line(timeline[0], ""), (string)response["text"][0]);
+            Assert.Equal(Line(timeline[1], "RT(@alice):" + text), (string)response["text"][1]);
+            Assert.Equal(Line(timeline[2], text), (string)response["text"][2]);
         }
 
         [Fact]
@@ -109,14 +119,14 @@ namespace VaNiiTweetHelper.Tests
             stub.Note("bob-token", new { text = "@alice hello" });
             stub.Note("bob-token", new { text = "a reply", replyId = id });
             stub.Note("bob-token", new { text = "a quote", renoteId = id });
-            MultipartFormDataContent upload = new MultipartFormDataContent { { new StringContent("bob-token"), "i" }, { new ByteArrayContent(new byte[] { 1 }), "file", "a.png" } };
-            stub.Note("bob-token", new { renoteId = id, fileIds = new[] { (string)stub.Send("/drive/files/create", upload)["id"] } });
+            stub.Note("bob-token", new { renoteId = id, fileIds = new[] { UploadAsBob() } });
+            stub.Note("bob-token", new { replyId = id, fileIds = new[] { UploadAsBob() } });
             stub.Note("bob-token", new { renoteId = id });
             JArray notifications = (JArray)stub.Post("/i/notifications", new { i = "alice-token" });
             JObject response = App.Run(App.Config(stub.Api), new { command = "reply", sequence = 8 });
             Assert.True((bool)response["successed"], response.ToString());
-            string[] expected = { Line(notifications[0], "RT(@alice):" + text), Line(notifications[1], "a quote"), Line(notifications[2], "a reply"), Line(notifications[3], "@alice hello") };
-            Assert.Equal(expected, response["text"].Take(4).Select(line => (string)line));
+            string[] expected = { Line(notifications[0], ""), Line(notifications[1], "RT(@alice):" + text), Line(notifications[2], "a quote"), Line(notifications[3], "a reply"), Line(notifications[4], "@alice hello") };
+            Assert.Equal(expected, response["text"].Take(5).Select(line => (string)line));
         }
 
         [Fact]
