@@ -154,13 +154,15 @@ namespace VaNiiTweetHelper
             }
             try
             {
-                WebClient webClient = new WebClient();
-                webClient.Encoding = new UTF8Encoding(encoderShouldEmitUTF8Identifier: false);
-                // On success, valid is whatever the downloaded JSON says. If the key is absent it
-                // stays false, and the result is treated as a failed check.
-                // VANII_UPDATE_INFO_URI, when set, points the check at another server.
-                string uri = Environment.GetEnvironmentVariable("VANII_UPDATE_INFO_URI") ?? UPDATE_INFO_URI;
-                return JsonConvert.DeserializeObject<VersionInfoStruct>(new UTF8Encoding(encoderShouldEmitUTF8Identifier: false).GetString(webClient.DownloadData(uri)));
+                using (WebClient webClient = new WebClient())
+                {
+                    webClient.Encoding = new UTF8Encoding(encoderShouldEmitUTF8Identifier: false);
+                    // On success, valid is whatever the downloaded JSON says. If the key is absent it
+                    // stays false, and the result is treated as a failed check.
+                    // VANII_UPDATE_INFO_URI, when set, points the check at another server.
+                    string uri = Environment.GetEnvironmentVariable("VANII_UPDATE_INFO_URI") ?? UPDATE_INFO_URI;
+                    return JsonConvert.DeserializeObject<VersionInfoStruct>(new UTF8Encoding(encoderShouldEmitUTF8Identifier: false).GetString(webClient.DownloadData(uri)));
+                }
             }
             catch (Exception ex)
             {
