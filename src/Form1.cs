@@ -501,9 +501,9 @@ namespace VaNiiTweetHelper
                     // built from the inner note, e.g. "RT(@bob):hello". If the renote's own text is
                     // also null, the line ends with "RT(@bob):". A note with neither (an image-only
                     // post) keeps an empty text.
-                    if (text == null && item.Value<JContainer>("renote") != null)
+                    JContainer renote = item.Value<JContainer>("renote");
+                    if (text == null && renote != null)
                     {
-                        JContainer renote = item.Value<JContainer>("renote");
                         string renoteUserName = renote.Value<JContainer>("user").Value<string>("username");
                         text = "RT(@" + renoteUserName + "):" + renote.Value<string>("text");
                     }
@@ -543,11 +543,11 @@ namespace VaNiiTweetHelper
                 {
                     string text = item.Value<JContainer>("note").Value<string>("text");
                     string userName = item.Value<JContainer>("user").Value<string>("username");
-                    if (text == null && item.Value<JContainer>("note").Value<JContainer>("renote") != null)
+                    // The renoted note sits in the notification's "note", as GetTimeline
+                    // reads it from the note itself.
+                    JContainer renote = item.Value<JContainer>("note").Value<JContainer>("renote");
+                    if (text == null && renote != null)
                     {
-                        // The renoted note sits in the notification's "note", as GetTimeline
-                        // reads it from the note itself.
-                        JContainer renote = item.Value<JContainer>("note").Value<JContainer>("renote");
                         string renoteUserName = renote.Value<JContainer>("user").Value<string>("username");
                         text = "RT(@" + renoteUserName + "):" + renote.Value<string>("text");
                     }
