@@ -336,7 +336,7 @@ namespace VaNiiTweetHelper
         {
         }
 
-        private void ReadTestButton_Click(object sender, EventArgs ea)
+        private void ReadTestButton_Click(object sender, EventArgs e)
         {
             try
             {
@@ -349,7 +349,7 @@ namespace VaNiiTweetHelper
             }
         }
 
-        private void WriteTestButton_Click(object sender, EventArgs ea)
+        private void WriteTestButton_Click(object sender, EventArgs e)
         {
             try
             {
@@ -397,7 +397,7 @@ namespace VaNiiTweetHelper
             {
                 return;
             }
-            string s = JsonConvert.SerializeObject(new TextNote
+            string json = JsonConvert.SerializeObject(new TextNote
             {
                 i = config.accessToken,
                 visibility = config.visibility,
@@ -409,7 +409,7 @@ namespace VaNiiTweetHelper
             // that key. An empty string counts as no image.
             if (!string.IsNullOrEmpty(fileid))
             {
-                s = JsonConvert.SerializeObject(new ImagetNote
+                json = JsonConvert.SerializeObject(new ImagetNote
                 {
                     i = config.accessToken,
                     visibility = config.visibility,
@@ -419,17 +419,17 @@ namespace VaNiiTweetHelper
                     localOnly = config.localOnly
                 });
             }
-            StringContent httpContent = new StringContent(s, Encoding.UTF8, "application/json");
+            StringContent httpContent = new StringContent(json, Encoding.UTF8, "application/json");
             Console.WriteLine("API Call...");
             using (HttpResponseMessage responce = await client.PostAsync(config.baseUrl + "/notes/create", httpContent).ConfigureAwait(continueOnCapturedContext: false))
             {
                 Console.WriteLine(responce.StatusCode);
-                dynamic y = JsonConvert.DeserializeObject<dynamic>(await responce.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false));
-                Console.WriteLine(y);
+                dynamic resultJson = JsonConvert.DeserializeObject<dynamic>(await responce.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false));
+                Console.WriteLine(resultJson);
                 if (responce.StatusCode != HttpStatusCode.OK)
                 {
-                    exceptionString = y.ToString();
-                    throw new Exception(y.ToString());
+                    exceptionString = resultJson.ToString();
+                    throw new Exception(resultJson.ToString());
                 }
             }
         }
@@ -463,16 +463,16 @@ namespace VaNiiTweetHelper
             using (HttpResponseMessage responce = await client.PostAsync(config.baseUrl + "/drive/files/create", multipartFormDataContent).ConfigureAwait(continueOnCapturedContext: false))
             {
                 Console.WriteLine(responce.StatusCode);
-                dynamic val = JsonConvert.DeserializeObject<dynamic>(await responce.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false));
-                Console.WriteLine(val);
+                dynamic resultJson = JsonConvert.DeserializeObject<dynamic>(await responce.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false));
+                Console.WriteLine(resultJson);
                 // The upload accepts 200 as well as 201. The other endpoints accept only 200.
                 if (responce.StatusCode != HttpStatusCode.OK && responce.StatusCode != HttpStatusCode.Created)
                 {
-                    exceptionString = val.ToString();
-                    throw new Exception(val.ToString());
+                    exceptionString = resultJson.ToString();
+                    throw new Exception(resultJson.ToString());
                 }
                 // The drive file id returned here is what CreateNote puts in fileIds.
-                return (val as JContainer).Value<string>("id");
+                return (resultJson as JContainer).Value<string>("id");
             }
         }
 
@@ -486,14 +486,14 @@ namespace VaNiiTweetHelper
             using (HttpResponseMessage responce = await client.PostAsync(config.baseUrl + endpoint, httpContent).ConfigureAwait(continueOnCapturedContext: false))
             {
                 Console.WriteLine(responce.StatusCode);
-                dynamic val = JsonConvert.DeserializeObject<dynamic>(await responce.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false));
+                dynamic resultJson = JsonConvert.DeserializeObject<dynamic>(await responce.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false));
                 if (responce.StatusCode != HttpStatusCode.OK)
                 {
-                    exceptionString = val.ToString();
-                    throw new Exception(val.ToString());
+                    exceptionString = resultJson.ToString();
+                    throw new Exception(resultJson.ToString());
                 }
                 List<string> list = new List<string>();
-                foreach (JToken item in val as JArray)
+                foreach (JToken item in resultJson as JArray)
                 {
                     string text = item.Value<string>("text");
                     string userName = item.Value<JContainer>("user").Value<string>("username");
@@ -532,14 +532,14 @@ namespace VaNiiTweetHelper
             using (HttpResponseMessage responce = await client.PostAsync(config.baseUrl + "/i/notifications", httpContent).ConfigureAwait(continueOnCapturedContext: false))
             {
                 Console.WriteLine(responce.StatusCode);
-                dynamic val = JsonConvert.DeserializeObject<dynamic>(await responce.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false));
+                dynamic resultJson = JsonConvert.DeserializeObject<dynamic>(await responce.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false));
                 if (responce.StatusCode != HttpStatusCode.OK)
                 {
-                    exceptionString = val.ToString();
-                    throw new Exception(val.ToString());
+                    exceptionString = resultJson.ToString();
+                    throw new Exception(resultJson.ToString());
                 }
                 List<string> list = new List<string>();
-                foreach (JToken item in val as JArray)
+                foreach (JToken item in resultJson as JArray)
                 {
                     string text = item.Value<JContainer>("note").Value<string>("text");
                     string userName = item.Value<JContainer>("user").Value<string>("username");
