@@ -282,7 +282,7 @@ namespace VaNiiTweetHelper
                     break;
                 case "home":
                     {
-                        List<string> list = new List<string>();
+                        List<string> list;
                         try
                         {
                             list = GetTimeline("/notes/timeline").Result;
@@ -297,7 +297,7 @@ namespace VaNiiTweetHelper
                     }
                 case "reply":
                     {
-                        List<string> list = new List<string>();
+                        List<string> list;
                         try
                         {
                             list = GetNotification().Result;
@@ -510,12 +510,9 @@ namespace VaNiiTweetHelper
                     // Times are always shown in Tokyo Standard Time, whatever the machine's own
                     // time zone.
                     DateTime dateTime = TimeZoneInfo.ConvertTimeFromUtc(item.Value<DateTime>("createdAt"), TimeZoneInfo.FindSystemTimeZoneById("Tokyo Standard Time"));
-                    string line = "";
                     // Each entry is "username", a full-width space, the local time, a newline,
                     // then the text.
-                    line = line + userName + "\u3000";
-                    line = line + dateTime.ToString() + "\n";
-                    line += text;
+                    string line = userName + "\u3000" + dateTime + "\n" + text;
                     list.Add(line);
                 }
                 return list;
@@ -552,10 +549,7 @@ namespace VaNiiTweetHelper
                         text = "RT(@" + renoteUserName + "):" + renote.Value<string>("text");
                     }
                     DateTime dateTime = TimeZoneInfo.ConvertTimeFromUtc(item.Value<DateTime>("createdAt"), TimeZoneInfo.FindSystemTimeZoneById("Tokyo Standard Time"));
-                    string line = "";
-                    line = line + userName + "\u3000";
-                    line = line + dateTime.ToString() + "\n";
-                    line += text;
+                    string line = userName + "\u3000" + dateTime + "\n" + text;
                     list.Add(line);
                 }
                 return list;
