@@ -43,7 +43,7 @@ namespace VaNiiTweetHelper
             client.Timeout = TimeSpan.FromSeconds(15);
             loginState(ok: false);
             // This must run before processCommand, because processCommand refuses every command
-            // except "version" and "echo"-free paths while login is false. Login is set only here.
+            // except "version" while login is false. Login is set only here.
             startupLogin();
             // When launched as "<exe> command", processCommand answers through response.json,
             // closes the form and returns true. The terms dialog and update check are then
